@@ -248,9 +248,8 @@ public class SoupManager : MonoBehaviour
 
     public void AddIngredient(Ingredient ingredient, string ingrediantName)
     {
-        // Blocks only when more than 5 items are already in, so the pot can hold 6 even though an
-        // order has 5 slots.
-        if (potContents.ingredients.Count > 5)
+        // The pot holds 5, one per slot of an order.
+        if (potContents.ingredients.Count >= 5)
         {
             return;
         }

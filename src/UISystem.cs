@@ -114,8 +114,7 @@ public class UISystem : MonoBehaviour
         GameObject.Find("Canvas").gameObject.transform.Find("DayEndUI").gameObject.transform.Find("GoldEarned").GetComponent<TextMeshProUGUI>().text = "Gold Earned: " + goldEarned.ToString();
         // goldSpent is shown with a leading minus, so it should be kept as a positive amount.
         GameObject.Find("Canvas").gameObject.transform.Find("DayEndUI").gameObject.transform.Find("GoldSpent").GetComponent<TextMeshProUGUI>().text = "Gold Spent: -" + goldSpent.ToString();
-        // Profit shows the last gold total given to UpdateGold, not goldEarned minus goldSpent.
-        GameObject.Find("Canvas").gameObject.transform.Find("DayEndUI").gameObject.transform.Find("Profit").GetComponent<TextMeshProUGUI>().text = "Profit: " + currentGold.ToString();
+        GameObject.Find("Canvas").gameObject.transform.Find("DayEndUI").gameObject.transform.Find("Profit").GetComponent<TextMeshProUGUI>().text = "Profit: " + (goldEarned - goldSpent).ToString();
     }
 
     public void SoupContents(string ingredient)
