@@ -53,16 +53,16 @@ void Show()
     foreach (TMP_Text text in UnityEngine.Object.FindObjectsOfType<TMP_Text>())
     {
         // A card's text is shown with its card; a text in the world only where the camera sees it.
-        if (!string.IsNullOrEmpty(text.text) && text.transform.parent?.GetComponent<Renderer>() == null && (text is TextMeshProUGUI || InView(text.transform.position)))
+        if (!string.IsNullOrEmpty(text.text) && text.transform.parent?.GetComponent<Renderer>() == null && (text is TextMeshProUGUI || InView(cam.WorldToScreenPoint(text.transform.position))))
         {
             Console.WriteLine("  " + text.gameObject.name + ": " + text.text.Replace("\n", " | "));
         }
     }
     foreach (Renderer renderer in UnityEngine.Object.FindObjectsOfType<Renderer>())
     {
-        if (InView(renderer.transform.position))
+        Vector3 point = cam.WorldToScreenPoint(renderer.transform.position);
+        if (InView(point))
         {
-            Vector3 point = cam.WorldToScreenPoint(renderer.transform.position);
             string label = renderer.transform.Find("Text")?.GetComponent<TMP_Text>().text?.Replace("\n", " | ");
             Console.WriteLine((renderer.GetComponent<SphereCollider>() != null ? "  tap " : "      ") + point.x.ToString("0", CultureInfo.InvariantCulture) + " " + point.y.ToString("0", CultureInfo.InvariantCulture)
                 + "  " + renderer.gameObject.name + " (" + renderer.material?.name + ") " + label);
@@ -70,8 +70,7 @@ void Show()
     }
 }
 
-bool InView(Vector3 position)
+bool InView(Vector3 point)
 {
-    Vector3 point = cam.WorldToScreenPoint(position);
     return point.z > 0 && point.x >= 0 && point.y >= 0 && point.x <= cam.pixelWidth && point.y <= cam.pixelHeight;
 }

@@ -126,6 +126,7 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             float nearest = float.MaxValue;
+            Vector3 unit = direction.normalized;
             foreach (GameObject gameObject in GameObject.all)
             {
                 SphereCollider collider = gameObject.GetComponent<SphereCollider>();
@@ -134,7 +135,7 @@ namespace UnityEngine
                     continue;
                 }
                 Vector3 toCentre = gameObject.transform.position - origin;
-                float along = Vector3.Dot(toCentre, direction.normalized);
+                float along = Vector3.Dot(toCentre, unit);
                 if (along > 0 && along < nearest && Vector3.Dot(toCentre, toCentre) - along * along <= collider.radius * collider.radius)
                 {
                     nearest = along;
