@@ -34,10 +34,10 @@ public class UpgradesManager : MonoBehaviour
         //If cards have been spawned before, clear them.
         for (int c = 0; c < cardIngredientReferencesUnlocked.Count + cardIngredientReferencesLocked.Count; c++)
         {
-            try { Destroy(cardIngredientReferencesUnlocked[c]); } catch { } //This section of code prevents editor crashes, since we're trying to destroy objects that haven't been spawned yet at times.
-            try { Destroy(cardIngredientReferencesLocked[c]); } catch { }
-            try { Destroy(cardLockedOutlineReferences[c]); } catch { }
-            try { Destroy(cardUnlockedOutlineReferences[c]); } catch { }
+            try { if (Application.isPlaying) Destroy(cardIngredientReferencesUnlocked[c]); else DestroyImmediate(cardIngredientReferencesUnlocked[c]); } catch { } //This section of code prevents editor crashes, since we're trying to destroy objects that haven't been spawned yet at times.
+            try { if (Application.isPlaying) Destroy(cardIngredientReferencesLocked[c]); else DestroyImmediate(cardIngredientReferencesLocked[c]); } catch { }
+            try { if (Application.isPlaying) Destroy(cardLockedOutlineReferences[c]); else DestroyImmediate(cardLockedOutlineReferences[c]); } catch { }
+            try { if (Application.isPlaying) Destroy(cardUnlockedOutlineReferences[c]); else DestroyImmediate(cardUnlockedOutlineReferences[c]); } catch { }
         }
         // Fresh lists so outlines and cards from a previous layout are never toggled again.
         cardIngredientReferencesUnlocked = new List<GameObject>();

@@ -197,10 +197,13 @@ namespace UnityEngine
     {
         static string dataPath;
 
+        /// <summary>True while the game runs; a test may clear it to stand for the editor's edit mode.</summary>
+        public static bool isPlaying = true;
+
         /// <summary>A folder on this machine for saved data; a test may point it elsewhere.</summary>
         public static string persistentDataPath
         {
-            get { return dataPath ??= Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game")).FullName; }
+            get { return dataPath ??= Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Game")).FullName; }
             set { dataPath = value; }
         }
     }

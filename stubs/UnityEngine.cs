@@ -46,7 +46,18 @@ namespace UnityEngine
             return copy;
         }
 
+        /// <summary>As in the engine, refused in edit mode, where DestroyImmediate is to be used.</summary>
         public static void Destroy(Object obj)
+        {
+            if (!Application.isPlaying)
+            {
+                Debug.LogError("Destroy is refused in edit mode; DestroyImmediate removes the object there.");
+                return;
+            }
+            DestroyImmediate(obj);
+        }
+
+        public static void DestroyImmediate(Object obj)
         {
             if (obj is GameObject gameObject)
             {
@@ -54,7 +65,7 @@ namespace UnityEngine
                 gameObject.transform.parent = null;
                 foreach (Transform child in gameObject.transform.children.ToList())
                 {
-                    Destroy(child.gameObject);
+                    DestroyImmediate(child.gameObject);
                 }
             }
         }
@@ -169,6 +180,7 @@ namespace UnityEngine
             GameObject.all.Clear();
             Input.touches.Clear();
             Time.timeScale = 1;
+            Application.isPlaying = true;
         }
 
         public static void Tap(float x, float y)

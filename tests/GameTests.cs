@@ -187,6 +187,11 @@ public class GameTests : IDisposable
         Assert.Equal("meat", Card("UpgradeCard", "bacon").GetComponent<Renderer>().material.name);
         Assert.False(manager.GetComponent<UpgradesManager>().isUnlocking);
         Assert.Equal(0, ActiveOutlines());
+
+        // The inspector's button, in edit mode, lays the table out again without a second set.
+        Application.isPlaying = false;
+        manager.GetComponent<UpgradesManager>().SpawnCards();
+        Assert.Equal(34, Cards("UpgradeCard").Length);
     }
 
     [Fact]
