@@ -32,12 +32,14 @@ public class UpgradesManager : MonoBehaviour
         int iWidth = 0;
         float widthOffset = 1f;
         //If cards have been spawned before, clear them.
+        // Destroy is refused in edit mode, where the inspector's button also runs this.
+        System.Action<Object> destroy = Application.isPlaying ? Destroy : DestroyImmediate;
         for (int c = 0; c < cardIngredientReferencesUnlocked.Count + cardIngredientReferencesLocked.Count; c++)
         {
-            try { if (Application.isPlaying) Destroy(cardIngredientReferencesUnlocked[c]); else DestroyImmediate(cardIngredientReferencesUnlocked[c]); } catch { } //This section of code prevents editor crashes, since we're trying to destroy objects that haven't been spawned yet at times.
-            try { if (Application.isPlaying) Destroy(cardIngredientReferencesLocked[c]); else DestroyImmediate(cardIngredientReferencesLocked[c]); } catch { }
-            try { if (Application.isPlaying) Destroy(cardLockedOutlineReferences[c]); else DestroyImmediate(cardLockedOutlineReferences[c]); } catch { }
-            try { if (Application.isPlaying) Destroy(cardUnlockedOutlineReferences[c]); else DestroyImmediate(cardUnlockedOutlineReferences[c]); } catch { }
+            try { destroy(cardIngredientReferencesUnlocked[c]); } catch { } //This section of code prevents editor crashes, since we're trying to destroy objects that haven't been spawned yet at times.
+            try { destroy(cardIngredientReferencesLocked[c]); } catch { }
+            try { destroy(cardLockedOutlineReferences[c]); } catch { }
+            try { destroy(cardUnlockedOutlineReferences[c]); } catch { }
         }
         // Fresh lists so outlines and cards from a previous layout are never toggled again.
         cardIngredientReferencesUnlocked = new List<GameObject>();
