@@ -14,8 +14,8 @@ public class UISystem : MonoBehaviour
     private Camera cam;
     public TextMeshProUGUI soupText;
     public float totalTime; // The total time
-    private float currentTIme; // The current time left
-    private float yyy;
+    private float currentTime; // The current time left
+    private float popupStartHeight;
     private int customersServed = 0;
     private int currentGold = 0;
     private int currentScore = 0;
@@ -34,7 +34,7 @@ public class UISystem : MonoBehaviour
         cam = this.GetComponent<ControlSystem>().cam;
         // Remembered once so the popup always drifts towards this height plus 100, whatever
         // position RewardText last snapped it to.
-        yyy = soupText.transform.position.y;
+        popupStartHeight = soupText.transform.position.y;
         RewardText(10, 10);
         UpdateGold(0);
         UpdateScore(0);
@@ -44,20 +44,19 @@ public class UISystem : MonoBehaviour
     {
         // Moves 0.5% of the remaining gap every frame, so the drift speed depends on frame rate
         // and slows as it nears the target.
-        this.soupText.transform.position = Vector3.Lerp(new Vector3(soupText.transform.position.x, soupText.transform.position.y, soupText.transform.position.z), new Vector3(soupText.transform.position.x, yyy + 100, soupText.transform.position.z), 0.005f);
+        this.soupText.transform.position = Vector3.Lerp(soupText.transform.position, new Vector3(soupText.transform.position.x, popupStartHeight + 100, soupText.transform.position.z), 0.005f);
         this.soupText.text = this.rewardText;
         if (isTimerRunning)
         {
-            currentTIme -= Time.deltaTime; //Count down the time.
+            currentTime -= Time.deltaTime; //Count down the time.
 
             // Gives 1 at restart and 0 at timeout, e.g. 15 of 30 seconds left fills half the bar;
             // totalTime of zero divides by zero.
-            float newVar = (currentTIme/totalTime);
-            GameObject.Find("Canvas").gameObject.transform.Find("GameplayUI").gameObject.transform.Find("CountDownBar").gameObject.GetComponent<Image>().fillAmount = (newVar);
+            GameObject.Find("Canvas").gameObject.transform.Find("GameplayUI").gameObject.transform.Find("CountDownBar").gameObject.GetComponent<Image>().fillAmount = currentTime / totalTime;
 
             // On a timeout the player gets a new recipe, loses timeOutPenalty points (-50 by
             // default, so it must stay negative to penalise) and the countdown restarts.
-            if (currentTIme <= 0) //When countdown reaches 0.
+            if (currentTime <= 0) //When countdown reaches 0.
             {
                 GameObject.FindObjectOfType<SoupManager>().NewRecipe();
                 this.GetComponent<PlayerProgress>().UpdateScore(timeOutPenalty);
@@ -81,7 +80,7 @@ public class UISystem : MonoBehaviour
     }
     public void StartTimer()
     {
-        currentTIme = totalTime;
+        currentTime = totalTime;
         isTimerRunning = true;
     }
     public void UpdateGold(int gold)
