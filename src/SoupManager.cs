@@ -246,7 +246,7 @@ public class SoupManager : MonoBehaviour
 
     
 
-    public void AddIngredient(Ingredient ingredient, string ingrediantName)
+    public void AddIngredient(Ingredient ingredient, string ingredientName)
     {
         // The pot holds 5, one per slot of an order.
         if (potContents.ingredients.Count >= 5)
@@ -254,7 +254,7 @@ public class SoupManager : MonoBehaviour
             return;
         }
         potContents.ingredients.Add(ingredient);
-        FindObjectOfType<UISystem>().SoupContents(ingrediantName);
+        FindObjectOfType<UISystem>().SoupContents(ingredientName);
         
         
     }
@@ -317,10 +317,10 @@ public class SoupManager : MonoBehaviour
         if (currentRecipe.ingredients.Count != 0)
         {
             // For example, two unmet slots give 2 * -10 = -20 reputation.
-            int ReputationPenalty = currentRecipe.ingredients.Count * reputationPenalty;
+            int reputationLoss = currentRecipe.ingredients.Count * reputationPenalty;
 
            
-            GetComponent<PlayerProgress>().UpdateScore(ReputationPenalty); //fails if there are any missing ingrediants left in the recipe.
+            GetComponent<PlayerProgress>().UpdateScore(reputationLoss); //fails if there are any missing ingrediants left in the recipe.
         }
         
         // Clearing and refilling the shared list also changes the pooled entry it came from,
@@ -356,17 +356,17 @@ public class SoupManager : MonoBehaviour
 
 
         // SCORE & GOLD UPDATE ------------------------------
-        int scoreOP = 0;
+        int totalScore = 0;
         int goldTOBEPAID = 0;
         foreach (var item in bowlContents.ingredients)
         {
-            scoreOP = scoreOP + item.score;
+            totalScore = totalScore + item.score;
             goldTOBEPAID =  goldTOBEPAID + item.cost;
         }
 
         // Reputation gained is matches times total ingredient score. For example, 3 matching items
         // with score 3 each out of 3 served give 3 * 9 = 27.
-        int CIDScore = soupScore * scoreOP;
+        int CIDScore = soupScore * totalScore;
 
         Debug.Log("Soup Score: "+ soupScore.ToString()); 
 
@@ -384,9 +384,9 @@ public class SoupManager : MonoBehaviour
             FindObjectOfType<PlayerProgress>().UpdateScore(CIDScore);
             // Pays profit: total score minus total cost. At default values each ingredient nets 3
             // - 2 = 1 gold.
-            FindObjectOfType<PlayerProgress>().UpdateGold(scoreOP - goldTOBEPAID, false);
+            FindObjectOfType<PlayerProgress>().UpdateGold(totalScore - goldTOBEPAID, false);
             FindObjectOfType<UISystem>().goldSpent += goldTOBEPAID;
-            FindObjectOfType<UISystem>().goldEarned += scoreOP;
+            FindObjectOfType<UISystem>().goldEarned += totalScore;
         }
 
         NewRecipe();
