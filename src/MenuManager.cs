@@ -167,14 +167,14 @@ public class MenuManager : MonoBehaviour
                                         
                                             
                                             
-                                            if (GetComponent<PlayerProgress>().playerGold >= (unlockCost) )
+                                            if (GetComponent<PlayerProgress>().playerGold >= unlockCost)
                                             {
 
 
                                                 // Gold is changed directly, not through
                                                 // PlayerProgress.UpdateGold, so the label is
                                                 // rewritten by hand on the next line.
-                                                GetComponent<PlayerProgress>().playerGold -= (int)unlockCost;
+                                                GetComponent<PlayerProgress>().playerGold -= unlockCost;
                                                 GameObject.Find("Canvas").gameObject.transform.Find("GoldAmountUpgradeTable").GetComponent<TMPro.TextMeshProUGUI>().text = "Gold: " + (GetComponent<PlayerProgress>().playerGold).ToString();
                                                 hit.transform.gameObject.GetComponent<CardStatus>().locked = false;
 
@@ -198,14 +198,12 @@ public class MenuManager : MonoBehaviour
                                     {
                                         float currUpgradeCost = hit.transform.gameObject.GetComponent<CardStatus>().upgradeCost;
                                 
-                                        float powerOf = 2;
+                                        float multiplier = 2;
                                         // Next upgrade price is (c + 2*(c + 3)) / 4. From the
                                         // starting cost 2 that gives (2 + 10) / 4 = 3, then (3 +
-                                        // 12) / 4 = 3.75, and it keeps rising toward a limit of 3
+                                        // 12) / 4 = 3.75, and it keeps rising toward a limit of 6
                                         // and never reaches it.
-                                        float baseGold = (currUpgradeCost + powerOf * (currUpgradeCost + 3)) / 4;
-
-                                        float cost = baseGold;
+                                        float cost = (currUpgradeCost + multiplier * (currUpgradeCost + 3)) / 4;
 
 
                                         
